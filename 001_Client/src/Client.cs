@@ -156,14 +156,4 @@ namespace Client {
             ((System.ComponentModel.ISupportInitialize)(this)).EndInit();
         }
     }
-
-    public delegate void DataReceivedHandler(double value1, double value2, double value3, double value4);
-    public delegate void DisconnectedHandler();
-
-    namespace UI {
-        public enum LEDColor {
-            Red,
-            Green
-        }
-    }
 }
