@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
@@ -99,6 +100,35 @@ namespace Tests
 				Control<CheckBox>("generatorStatusBox").Checked = true;
 				Assert.True(Receives(client, f => true));
 			}
+		}
+
+		[Fact]
+		public void Writer_sends_each_frame_as_given_and_survives_a_late_send()
+		{
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			using (TcpClient client = new TcpClient("127.0.0.1", ((IPEndPoint) listener.LocalEndpoint).Port))
+			{
+				Type type = typeof(ServerForm).Assembly.GetType("Server.ClientWriter");
+				object writer = Activator.CreateInstance(type, listener.AcceptSocket());
+				MethodInfo sendData = type.GetMethod("SendData");
+				// frames sent faster than they are written must not overwrite one another
+				for (int i = 0; i < 200; i++)
+					sendData.Invoke(writer, new object[] { i, i, i, i });
+				BinaryReader reader = new BinaryReader(client.GetStream());
+				for (int i = 0; i < 200 * 4; i++)
+					Assert.Equal(i / 4, reader.ReadDouble());
+
+				// a send that comes after the writer closed itself is dropped quietly
+				client.Close();
+				Assert.True(Loop.Until(() =>
+				{
+					sendData.Invoke(writer, new object[] { 0, 0, 0, 0 });
+					return (bool) type.GetProperty("Closed").GetValue(writer);
+				}));
+				sendData.Invoke(writer, new object[] { 0, 0, 0, 0 });
+			}
+			listener.Stop();
 		}
 
 		[Fact]

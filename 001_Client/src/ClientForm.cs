@@ -31,9 +31,11 @@ namespace Client
 
 				if (args.Length > 1)
 				{
-					// The port is parsed as a whole number in the invariant culture. On failure a
-					// message is shown and the default 1024 is kept, so the client still starts.
-					if (double.TryParse(args[1], System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out double p))
+					// The port is parsed as a whole number in the invariant culture, within the port
+					// range. On failure a message is shown and the default 1024 is kept, so the
+					// client still starts.
+					if (double.TryParse(args[1], System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out double p)
+						&& p >= System.Net.IPEndPoint.MinPort && p <= System.Net.IPEndPoint.MaxPort)
 					{
 						port = (int)p;
 					}

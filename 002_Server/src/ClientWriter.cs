@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Net;
 using System.Net.Sockets;
 
 namespace Server
@@ -20,6 +21,9 @@ namespace Server
 		// threadsafe flag to identify when connection is closed.
 		bool closed;
 
+		// The remote end point is kept, because a closed socket can no longer report it.
+		EndPoint remoteEndPoint;
+
 		/// <summary>
 		/// Creates an object to forward data to a single client.
 		/// </summary>
@@ -31,6 +35,7 @@ namespace Server
 			// Attaching the accepted socket makes GetStream usable; the stream must be obtained
 			// after this assignment.
 			this.Client  = s;
+			remoteEndPoint = s.RemoteEndPoint;
 			
 			Console.WriteLine("Client {0} Connected", s.RemoteEndPoint);
 			
@@ -76,9 +81,9 @@ namespace Server
 		{			
 			// set 'handled' to true if event is to be considered handled
 			bool handled = false;
-			// GetBuffer returns the internal array without copying, so only the first Position
-			// bytes belong to this frame.
-			byte[] buffer = memoryStream.GetBuffer();
+			// ToArray copies the frame, so the next SendData can rewind the stream while this
+			// write is still pending; the copy holds exactly the first Position bytes.
+			byte[] buffer = memoryStream.ToArray();
 
 			try
 			{
@@ -141,9 +146,9 @@ namespace Server
 		/// <param name="e">The exception thrown.</param>
 		private void WriteException(Exception e) 
 		{
-			// RemoteEndPoint is read from the socket, so logging after Close may itself fail.
+			// The kept end point is logged, so logging after Close does not fail.
 			Console.WriteLine("Exception {0} from client {1}", 
-				e.Message, this.Client.RemoteEndPoint);
+				e.Message, remoteEndPoint);
 		}
 
 		/// <summary>
@@ -151,27 +156,29 @@ namespace Server
 		/// </summary>
 		private void DoClose()
 		{
-			// prevent multiple simultaneous calls to close connection stream
-			if(closed)
-				return;
+			// prevent multiple simultaneous calls to close connection stream; the flag is
+			// tested and set under one lock so only one thread closes
+			lock(this)
+			{
+				if(closed)
+					return;
+				closed = true;
+			}
 			
 			// log disconnection to server
-			Console.WriteLine("Client {0} Disconnected", this.Client.RemoteEndPoint);
+			Console.WriteLine("Client {0} Disconnected", remoteEndPoint);
 				
 			// close the TCP connection
 			try
 			{
 				// Closing the TcpClient first releases the socket; a SocketException here is
-				// ignored so the stream close and flag still run.
+				// ignored so the stream close still runs.
 				Close();			
 			}
 			catch(SocketException) {}	
 			
 			// close the network stream
 			networkStream.Close();		
-										
-			// set flag so we only attempt to close once
-			closed = true;
 		}
 	}
 }

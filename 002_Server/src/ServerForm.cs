@@ -48,8 +48,9 @@ namespace Server
 			{
 				double d;
 				// Parsing as double with integer style accepts only digits and sign; a value
-				// outside the int range is cast without a range check.
-				if(double.TryParse(args[0], NumberStyles.Integer, CultureInfo.InvariantCulture, out d))
+				// outside the port range is invalid too.
+				if(double.TryParse(args[0], NumberStyles.Integer, CultureInfo.InvariantCulture, out d)
+					&& d >= System.Net.IPEndPoint.MinPort && d <= System.Net.IPEndPoint.MaxPort)
 					port = (int) d;
 				else
 					System.Windows.Forms.MessageBox.Show("Invalid port: " + args[0]);
