@@ -1,13 +1,5 @@
 namespace Client {
-    using System.Drawing;
-    using System.Drawing.Imaging;
-    using System.Drawing.Text;
-    using System.Data.Common;
-    using System.IO.Compression;
-    using System.Windows.Forms;
     using System.ComponentModel;
-    using System.Net.Sockets;
-    using System.Xml.XPath;
 
 
     public class DataDisplay : Prodige.Drawing.Picture {
@@ -33,14 +25,14 @@ namespace Client {
             set {
                 // Only strictly positive values light the LED; zero, negatives and NaN leave it
                 // off.
-                led1.On = (double)value > 0;
+                led1.On = value > 0;
             }
         }
 
         [Browsable(false)]
         public double Value2 {
             set {
-                led2.On = (double)value > 0;
+                led2.On = value > 0;
             }
         }
 
@@ -48,14 +40,14 @@ namespace Client {
         public double Value3 {
             set {
                 // Narrowed to float; the gauge range is fixed at -1 to 1 in InitializeComponent.
-                gauge3.Value = ((float)(value));
+                gauge3.Value = (float)value;
             }
         }
 
         [Browsable(false)]
         public double Value4 {
             set {
-                gauge4.Value = ((float)(value));
+                gauge4.Value = (float)value;
             }
         }
 
